@@ -1,0 +1,7 @@
+public class AspirapolvereTool : SimpleTool
+{
+    public AspirapolvereTool()
+    {
+        name = "aspirapolvere";
+    }
+}

@@ -1,0 +1,7 @@
+public class BisteccaTool : SimpleTool
+{
+    public BisteccaTool()
+    {
+        name = "bistecca";
+    }
+}

@@ -1,0 +1,7 @@
+public class CarKeyTool : SimpleTool
+{
+    public CarKeyTool()
+    {
+        name = "carKey";
+    }
+}

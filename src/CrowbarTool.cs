@@ -1,0 +1,7 @@
+public class CrowbarTool : SimpleTool
+{
+    public CrowbarTool()
+    {
+        name = "crowbar";
+    }
+}

@@ -1,0 +1,7 @@
+public class KeyTool : SimpleTool
+{
+    public KeyTool()
+    {
+        name = "key";
+    }
+}
