@@ -51,7 +51,8 @@ public class GameObject : Object
     public void SetActive(bool value)
     {
         activeSelf = value;
-        Wake();
+        if (value)
+            Wake();
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
